@@ -52,6 +52,7 @@ public class Coin : MonoBehaviour
 		CancelInvoke("TurnOnBlinkingAnimation");
 		transform.Find("AnimationHolder").GetComponent<Animator>().Play("CoinCollect");
         SoundManager.Instance.Play_CoinCollect();
+        GlobalVariables.Instance.UpdateMoney(1);
         GetComponent<Collider2D>().enabled = false;
     }
 }
