@@ -55,18 +55,21 @@ public abstract class Play : IDisposable
 	protected static string TextOf(string path) => Get<Text>(path).text;
 
 	/// <summary>The level loaded, with money to spend, and Play pressed if asked.</summary>
-	protected static void Level(int world, int level, bool play = true, int money = 0)
+	protected static void Level(int world, int level, bool play = true, int money = 0, bool waves = true)
 	{
 		GlobalVariables.money = money;
 		Run($"level {world} {level}", "load GameScene", "wait 0.1");
 		if (play)
 			Run("send Canvas PlayClick");
+		// Without waves, only the enemies that a test puts on the field walk.
+		if (!waves)
+			EnemyManager.Instance.CancelInvoke("ShowWaveTitle");
 	}
 
 	/// <summary>An enemy of that type from the level's pool, put on the field at (x, y).</summary>
 	protected static Enemy Spawn(Enemy.Type type, float x, float y)
 	{
-		GameObject enemy = EnemyManager.Instance.spawnedEnemies.First(e => !e.activeSelf && e.GetComponent<Enemy>().enemyType == type && !e.GetComponent<Enemy>().enemyDestroyed);
+		GameObject enemy = EnemyManager.Instance.spawnedEnemies.Last(e => !e.activeSelf && e.GetComponent<Enemy>().enemyType == type && !e.GetComponent<Enemy>().enemyDestroyed);
 		enemy.transform.position = new Vector3(x, y, 0);
 		enemy.SetActive(true);
 		return enemy.GetComponent<Enemy>();
