@@ -15,7 +15,7 @@ public static class Scenes
 
 	// Inspector values of each enemy type's prefab, in Enemy.Type's order from Regular to FlyAround.
 	static readonly (float speed, int health, float speedX)[] Stats =
-		{ (1, 1, 0), (2.5f, 1, 0), (1, 1, 1), (0.8f, 2, 0), (1.5f, 2, 0), (0.8f, 1, 0), (1, 2, 0), (0.7f, 3, 0), (1, 1, 0), (1, 1, 1.5f) };
+		{ (1, 1, 0), (2f, 1, 0), (1, 1, 1), (0.8f, 2, 0), (1.5f, 2, 0), (0.8f, 1, 0), (1, 2, 0), (0.7f, 3, 0), (1, 1, 0), (1, 1, 1.5f) };
 
 	public static void Build(string name)
 	{

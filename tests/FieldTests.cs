@@ -149,7 +149,7 @@ public class FieldTests : Play
 		Assert.Equal(0.5f, regular.speed);
 		Wait(0.2f);
 		Assert.Equal(1, regular.speed);
-		Assert.Equal(2.5f, later.speed);
+		Assert.Equal(2f, later.speed);
 		Assert.Contains("slowTimeFinished", sounds);
 		Assert.True(Get<Button>(Superpowers + "ButtonSlow").interactable);
 	}

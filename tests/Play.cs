@@ -21,6 +21,7 @@ public abstract class Play : IDisposable
 	protected Play()
 	{
 		Engine.SoundPlayed = sound => sounds.Add(sound.name);
+		Engine.Errors.Clear();
 		Start();
 	}
 

@@ -64,7 +64,6 @@ namespace UnityEngine
 			timers.Clear();
 			routines.Clear();
 			contacts.Clear();
-			Errors.Clear();
 			unscaledTime = 0;
 			frameCount = 0;
 			scene = pendingScene = null;
