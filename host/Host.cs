@@ -106,7 +106,7 @@ public static class Host
 		if (g.GetComponent<Image>() is Image image)
 			shown += $", fill {image.fillAmount:F2}";
 		if (g.GetComponent<Animator>() is Animator animator)
-			shown += $", state {animator.state}";
+			shown += $", state {animator.state ?? "none"}";
 		if (g.GetComponent<Button>() is Button button)
 			shown += $", interactable {button.interactable}";
 		if (g.GetComponent<Enemy>() is Enemy enemy)

@@ -57,6 +57,19 @@ public class LessonTests : Play
 	}
 
 	[Fact]
+	public void InABombLessonTapsAreBlockedAndTheBombItAsksForKills()
+	{
+		Level(1, 9);
+		Wait(7);
+		Enemy enemy = EnemyManager.Instance.EnemiesOnField()[0];
+		Tap(enemy);
+		Assert.False(enemy.enemyDestroyed);
+		Run("click Canvas/SuperpowersHolder/ButtonBomb", "wait 0.1");
+		Assert.True(enemy.enemyDestroyed);
+		Assert.True(Lesson.tutorialDone);
+	}
+
+	[Fact]
 	public void ALessonTakesItsEnemiesFromTheWaveWhichThenSpawnsEachOtherOnce()
 	{
 		Level(1, 2);
