@@ -105,7 +105,7 @@ namespace UnityEngine
 			unscaledTime += FrameTime;
 			Time.deltaTime = FrameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
-			foreach (MonoBehaviour b in Behaviours().Where(b => !b.started))
+			foreach (MonoBehaviour b in Behaviours())
 				if (Live(b) && !b.started)
 				{
 					b.started = true;
