@@ -19,8 +19,8 @@ public static class Scenes
 
 	public static void Build(string name)
 	{
-		// A scene made directly gets what Intro makes and keeps.
-		if (UnityEngine.Object.FindObjectOfType(typeof(GlobalVariables)) == null)
+		// Intro holds what it keeps; a scene made directly gets it too if none is kept.
+		if (name == "Intro" || UnityEngine.Object.FindObjectOfType(typeof(GlobalVariables)) == null)
 			Kept();
 		GameObject canvas = Make("Canvas");
 		switch (name)

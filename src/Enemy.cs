@@ -80,6 +80,7 @@ public class Enemy : MonoBehaviour
 	private bool hitWithSwipe;
 	private float timeToApplyShieldOnStart;
 	private bool protectorNoLonger;
+	private bool shieldCast;
 	private bool fireOnTriggerStay;
 
 	public static bool preventFromKillingOnTrigger;
@@ -328,7 +329,7 @@ public class Enemy : MonoBehaviour
 				transform.Find ("ObjectToDisable/FrontHolder").gameObject.SetActive(false);
 				transform.Find ("ObjectToDisable/LeftSideHolder").gameObject.SetActive(true);
 			}
-			if (changeDirection) StartCoroutine(ChangeDirectionX()); 
+			if (changeDirection) StartCoroutine("ChangeDirectionX"); 
 		}
 		else if (enemyType == Enemy.Type.FlyAround)
 		{
@@ -424,7 +425,7 @@ public class Enemy : MonoBehaviour
 		timeForChangeDirectionX = 0f;
 		speedX = -speedX;
 		SetAnimationsBasedOnSpeedX();
-		StartCoroutine(ChangeDirectionX());
+		StartCoroutine("ChangeDirectionX");
 	}
 
 	IEnumerator ChangeDirectionY(float initialDelay)
@@ -515,6 +516,7 @@ public class Enemy : MonoBehaviour
 			// Each active protector adds one to the global count. ApplyShieldOnStart and
 			// RemoveShield both depend on this count being above zero.
 			EnemyManager.numberOfProtectorsInGame++;
+			shieldCast = true;
 			EnemyManager.Instance.CastShield();
 			SoundManager.Instance.Play_CastShield();
 		}
@@ -605,10 +607,10 @@ public class Enemy : MonoBehaviour
         {
 			if (enemyType == Enemy.Type.Protector)
 			{
-				// A protector at health 2 or more is still in the count, so it is removed here. At
-				// health 1 the tap in ClickedOnEnemy has already taken it out of the count, and
-				// taking it out again would drop the count twice.
-				if (health > 1) EnemyManager.numberOfProtectorsInGame--;
+				// A protector at health 2 or more that has cast its shield is still in the count, so
+				// it is removed here. At health 1 the tap in ClickedOnEnemy has already taken it out
+				// of the count, and taking it out again would drop the count twice.
+				if (health > 1 && shieldCast) EnemyManager.numberOfProtectorsInGame--;
 				if (EnemyManager.numberOfProtectorsInGame < 1)
 				{
 					EnemyManager.Instance.RemoveShield();
@@ -709,7 +711,7 @@ public class Enemy : MonoBehaviour
 					SoundManager.Instance.Play_ZombieBurning();
 					if (enemyType == Enemy.Type.Protector)
 					{
-						if (health > 1) EnemyManager.numberOfProtectorsInGame--;
+						if (health > 1 && shieldCast) EnemyManager.numberOfProtectorsInGame--;
 						if (EnemyManager.numberOfProtectorsInGame < 1)
 						{
 							EnemyManager.Instance.RemoveShield();
@@ -958,7 +960,7 @@ public class Enemy : MonoBehaviour
 						coinsCounter = 0;
 					}
 					EnemyManager.Instance.CheckSlainEnemies();
-					CancelInvoke("ChangeDirectionX");
+					StopCoroutine("ChangeDirectionX");
 					if (zigZagDirection == 0)
 					{
 						CancelInvoke("StartMovingHorizontal");
@@ -1104,7 +1106,7 @@ public class Enemy : MonoBehaviour
 					}
 					else if (health == 2)
 					{
-						EnemyManager.numberOfProtectorsInGame--;
+						if (shieldCast) EnemyManager.numberOfProtectorsInGame--;
 						if (EnemyManager.numberOfProtectorsInGame < 1)
 						{
 							EnemyManager.Instance.RemoveShield();
@@ -1240,7 +1242,7 @@ public class Enemy : MonoBehaviour
 					}
 					else if (health == 2)
 					{
-						EnemyManager.numberOfProtectorsInGame--;
+						if (shieldCast) EnemyManager.numberOfProtectorsInGame--;
 						if (EnemyManager.numberOfProtectorsInGame < 1)
 						{
 							EnemyManager.Instance.RemoveShield();
@@ -1290,8 +1292,9 @@ public class Enemy : MonoBehaviour
 					}
 					EnemyManager. Instance.CheckSlainEnemies ();
 					// The count is only decremented above health 1, because a protector at health
-					// 1 was already removed by the tap that dropped it there.
-					if (health > 1) EnemyManager.numberOfProtectorsInGame--;
+					// 1 was already removed by the tap that dropped it there, and once the shield
+					// was cast, because the count grows only then.
+					if (health > 1 && shieldCast) EnemyManager.numberOfProtectorsInGame--;
 					if (EnemyManager.numberOfProtectorsInGame < 1)
 					{
 					EnemyManager.Instance.RemoveShield();
@@ -1313,7 +1316,7 @@ public class Enemy : MonoBehaviour
 						coinsCounter = 0;
 					}
 					EnemyManager. Instance.CheckSlainEnemies ();
-					if (health > 1) EnemyManager.numberOfProtectorsInGame--;
+					if (health > 1 && shieldCast) EnemyManager.numberOfProtectorsInGame--;
 					if (EnemyManager.numberOfProtectorsInGame < 1)
 					{
 					EnemyManager.Instance.RemoveShield();
@@ -1450,6 +1453,7 @@ public class Enemy : MonoBehaviour
 	public void ChangeSpeedBySlowTime(float speedValue)
 	{
 		speed *= speedValue;
+		startSpeedY *= speedValue;
 		boostSpeedDuration /= speedValue;
 		startTimeForChangeDirectionX /= speedValue;
 		flyAroundEnemyCurrentDuration /= speedValue;

@@ -82,6 +82,11 @@ public class GlobalVariables : MonoBehaviour
 	
 	void Awake()
 	{
+		if (Instance != this)
+		{
+			Destroy (gameObject);
+			return;
+		}
 		DontDestroyOnLoad (gameObject);
 		if (!PlayerPrefs.HasKey("AllLevels"))
 		{

@@ -100,10 +100,15 @@ public class SoundManager : MonoBehaviour
     }
     /// <summary>
     /// Persists across scene loads and loads the saved toggles before anything plays. A second
-    /// SoundManager placed in a later scene is not destroyed here, so both copies would survive.
+    /// SoundManager, in a scene loaded again, gives way to the one already kept.
     /// </summary>
     void Awake()
     {
+        if (Instance != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
         // Keep this object as we go from scene to another
         DontDestroyOnLoad(gameObject);
 

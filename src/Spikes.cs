@@ -7,6 +7,11 @@ public class Spikes : MonoBehaviour {
     /// </summary>
     public static bool loseLifeCooldown = false; // prevents from lowering lives multiple time
     
+    void Start()
+    {
+        // A cooldown whose spike went with its scene before it ended ends here.
+        loseLifeCooldown = false;
+    }
     void OnTriggerEnter2D(Collider2D col)
     {
         // check if the player collided with a spike
@@ -33,8 +38,7 @@ public class Spikes : MonoBehaviour {
                 Player.Instance.LoseLife();
                 
                 // A string-based Invoke; renaming CanLoseLifeAgain silently breaks it. If this
-                // spike is destroyed or disabled first, the flag stays true and spikes stop
-                // hurting.
+                // spike is destroyed first, the flag stays true until the next spike starts.
                 Invoke("CanLoseLifeAgain",1.5f);
             }
         }

@@ -1064,9 +1064,9 @@ public class Tutorial : MonoBehaviour
         enemy.transform.position = new Vector3(2.7f, enemy.transform.position.y + 1, enemy.transform.position.z);
         enemy.GetComponent<Collider2D>().enabled = false;
 
-        // The second side enemy reuses the current customZombies slot without increasing it. The
-        // protector is taken from the next slot.
+        // The second side enemy and then the protector take the next slots.
         GameObject enemy0 = EnemyManager.Instance.spawnedEnemies[customZombies];
+        customZombies++;
         enemy0.SetActive(true);
         EnemyManager.Instance.spawnEnemyIndex++;
         enemy0.transform.position = new Vector3(-2.7f, enemy0.transform.position.y + 1, enemy0.transform.position.z);
@@ -1076,8 +1076,9 @@ public class Tutorial : MonoBehaviour
         enemy0.GetComponent<Enemy>().stopMoving = true;
 
         // The protector's kill is the one counted by requiredToKill. The resumed wave then starts
-        // at customZombies, the protector's slot.
-        GameObject enemy2 = EnemyManager.Instance.spawnedEnemies[customZombies + 1];
+        // at customZombies, the slot after the protector's.
+        GameObject enemy2 = EnemyManager.Instance.spawnedEnemies[customZombies];
+        customZombies++;
         enemy2.SetActive(true);
         enemy2.GetComponent<Enemy>().enemyType = Enemy.Type.TutorialProtector;
         EnemyManager.Instance.spawnEnemyIndex++;

@@ -57,8 +57,12 @@ public class EnemyTests : Play
 	[Fact]
 	public void AProtectorShieldsTheOthersUntilItIsStripped()
 	{
-		Level(2, 20, waves: false);
+		Level(3, 20, waves: false);
 		Enemy protector = Spawn(Enemy.Type.Protector, 1, 4), regular = Spawn(Enemy.Type.Regular, -1, 4);
+		// One stripped before it casts leaves the count as it was.
+		Enemy early = Spawn(Enemy.Type.Protector, 0, 5);
+		Tap(early);
+		Tap(early);
 		Wait(3.3f);
 		Assert.Equal(1, EnemyManager.numberOfProtectorsInGame);
 		Assert.True(regular.shieldOn && regular.shield.gameObject.activeSelf);

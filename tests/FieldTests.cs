@@ -64,6 +64,11 @@ public class FieldTests : Play
 		Run("click Canvas/Popups/PowerUpsPopup/AnimationHolder/Buttons/ButtonMightyFinger", "send Canvas PlayClick");
 		Slide(-2, 0.7f, 0, 0.7f);
 		Assert.Equal(3, Player.Instance.lives);
+
+		// The first level was left within its last hit's cooldown: a later level's spikes still hurt.
+		Level(1, 3, waves: false);
+		Slide(-2, 0.7f, 0, 0.7f);
+		Assert.Equal(2, Player.Instance.lives);
 	}
 
 	[Fact]

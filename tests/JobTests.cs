@@ -16,6 +16,12 @@ public class JobTests : Play
 		Assert.InRange(Get<Image>("ProgressBarFill").fillAmount, 0.3f, 0.7f);
 		Wait(3);
 		Assert.Equal("MainMenu", Application.loadedLevelName);
+		// Intro loaded again keeps one GlobalVariables and one SoundManager.
+		Run("load Intro");
+		Assert.Equal(1, GlobalVariables.numberOfUnlockedWorlds);
+		SoundManager.Instance.gameObject.SetActive(false);
+		Assert.Null(Object.FindObjectOfType(typeof(SoundManager)));
+		SoundManager.Instance.gameObject.SetActive(true);
 		PlayerPrefs.Save();
 		Start();
 		Wait(3);

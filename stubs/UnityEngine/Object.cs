@@ -26,6 +26,15 @@ namespace UnityEngine
 			return (T)(Object)copy;
 		}
 
+		// The object and its children are gone at once, not at the frame's end as in the engine.
+		public static void Destroy(Object target)
+		{
+			GameObject g = (GameObject)target;
+			g.destroyed = true;
+			foreach (Transform child in g.transform.children)
+				Destroy(child.gameObject);
+		}
+
 		public static void DontDestroyOnLoad(Object target) => ((target as Component)?.gameObject ?? (GameObject)target).kept = true;
 
 		public static Object FindObjectOfType(Type type) =>
