@@ -34,13 +34,13 @@ public class AnimEvents : MonoBehaviour
 
 	private void DeactivateBomb()
 	{
-		base.transform.parent.gameObject.SetActive(false);
+		transform.parent.gameObject.SetActive(false);
 		CanvasButtons.Instance.ActivateButtonBomb();
 	}
 
 	private void TurnOffLaser()
 	{
-		base.transform.parent.gameObject.SetActive(false);
+		transform.parent.gameObject.SetActive(false);
 		CanvasButtons.Instance.ActivateButtonLaser();
 	}
 
@@ -51,12 +51,12 @@ public class AnimEvents : MonoBehaviour
 
 	private void DisableObject()
 	{
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	private void DisableParentObject()
 	{
-		base.transform.parent.gameObject.SetActive(false);
+		transform.parent.gameObject.SetActive(false);
 	}
 
 	private void LoadLevelAfterClosingDoor()
@@ -72,21 +72,21 @@ public class AnimEvents : MonoBehaviour
 
 	private void Delayche()
 	{
-		base.transform.GetComponent<Animator>().Play("LoadingTransitionDeparting");
+		transform.GetComponent<Animator>().Play("LoadingTransitionDeparting");
 	}
 
 	private void DoorDepartingAfterText()
 	{
 		SoundManager.Instance.Play_DoorOpen();
-		base.transform.Find("Text").GetComponent<Text>().text = string.Empty;
-		base.transform.Find("Image").gameObject.SetActive(false);
-		base.transform.GetComponent<Animator>().Play("LoadingTransitionDeparting");
+		transform.Find("Text").GetComponent<Text>().text = string.Empty;
+		transform.Find("Image").gameObject.SetActive(false);
+		transform.GetComponent<Animator>().Play("LoadingTransitionDeparting");
 	}
 
 	private void ReduceLife()
 	{
 		// Only displays Player.Instance.lives; the count itself is changed elsewhere.
-		base.transform.Find("LivesNumber").GetComponent<Text>().text = Player.Instance.lives.ToString();
+		transform.Find("LivesNumber").GetComponent<Text>().text = Player.Instance.lives.ToString();
 	}
 
 	private void LaserStart()
