@@ -130,8 +130,8 @@ public class SoundManager : MonoBehaviour
             PlayerPrefs.SetInt("SoundOn", soundOn);
             PlayerPrefs.Save();
         }
-        // -1 is Unity's SleepTimeout.NeverSleep, which keeps the screen awake during play.
-        Screen.sleepTimeout = -1;
+        // Keeps the screen awake during play.
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
     }
 
