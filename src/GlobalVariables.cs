@@ -106,7 +106,7 @@ public class GlobalVariables : MonoBehaviour
 			allLevels = PlayerPrefs.GetString("AllLevels");
 			levels = allLevels.Split('#');
 			
-			for (int i=0; i<levels.Length; i+=20)
+			for (int i=0; i<levels.Length; i+=numberOfLevels)
 			{
 				if (!levels[i].Equals("-1"))
 					numberOfUnlockedWorlds++;
