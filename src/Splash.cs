@@ -17,7 +17,7 @@ public class Splash : MonoBehaviour
     {
         // Assumes 60 fps. At 1/60/4 per frame the bar fills in about 4 s only at 60 fps; the fill
         // is clamped to 1 after the loop.
-        step = 0.016666668f / timeout;
+        step = 1f / 60f / timeout;
 
         if (PlayerPrefs.HasKey("appStartedNumber"))
         {
