@@ -672,7 +672,7 @@ public class Enemy : MonoBehaviour
 				coinsCounter++;
 				if (coinsCounter == coinsSpawnRate)
 				{
-					GameObject coin = Instantiate(coinPrefab, new Vector3(transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
+					Instantiate(coinPrefab, new Vector3(transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
 					coinsCounter = 0;
 				}
 				EnemyManager.Instance.CheckSlainEnemies ();
@@ -773,7 +773,7 @@ public class Enemy : MonoBehaviour
 						enemyDestroyed = true;
 						coinsCounter++;
 						if (coinsCounter == coinsSpawnRate) {
-							GameObject coin = Instantiate (coinPrefab, new Vector3 (transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
+							Instantiate (coinPrefab, new Vector3 (transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
 							coinsCounter = 0;
 						}
 						EnemyManager.Instance.CheckSlainEnemies ();
@@ -797,7 +797,7 @@ public class Enemy : MonoBehaviour
 						enemyDestroyed = true;
 						coinsCounter++;
 						if (coinsCounter == coinsSpawnRate) {
-							GameObject coin = Instantiate (coinPrefab, new Vector3 (transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
+							Instantiate (coinPrefab, new Vector3 (transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
 							coinsCounter = 0;
 						}
 						EnemyManager.Instance.CheckSlainEnemies ();
@@ -830,7 +830,7 @@ public class Enemy : MonoBehaviour
 						enemyDestroyed = true;
 						coinsCounter++;
 						if (coinsCounter == coinsSpawnRate) {
-							GameObject coin = Instantiate (coinPrefab, new Vector3 (transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
+							Instantiate (coinPrefab, new Vector3 (transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
 							coinsCounter = 0;
 						}
 						EnemyManager.Instance.CheckSlainEnemies ();
@@ -845,7 +845,7 @@ public class Enemy : MonoBehaviour
 						enemyDestroyed = true;
 						coinsCounter++;
 						if (coinsCounter == coinsSpawnRate) {
-							GameObject coin = Instantiate (coinPrefab, new Vector3 (transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
+							Instantiate (coinPrefab, new Vector3 (transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
 							coinsCounter = 0;
 						}
 						EnemyManager.Instance.CheckSlainEnemies ();
@@ -880,7 +880,7 @@ public class Enemy : MonoBehaviour
 						enemyDestroyed = true;
 						coinsCounter++;
 						if (coinsCounter == coinsSpawnRate) {
-							GameObject coin = Instantiate (coinPrefab, new Vector3 (transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
+							Instantiate (coinPrefab, new Vector3 (transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
 							coinsCounter = 0;
 						}
 						EnemyManager.Instance.CheckSlainEnemies ();
@@ -926,7 +926,7 @@ public class Enemy : MonoBehaviour
 					coinsCounter++;
 					if (coinsCounter == coinsSpawnRate)
 					{
-						GameObject coin = Instantiate (coinPrefab, new Vector3(transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
+						Instantiate (coinPrefab, new Vector3(transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
 						coinsCounter = 0;
 					}
 					EnemyManager.Instance.CheckSlainEnemies();
@@ -941,7 +941,7 @@ public class Enemy : MonoBehaviour
 					coinsCounter++;
 					if (coinsCounter == coinsSpawnRate)
 					{
-						GameObject coin = Instantiate (coinPrefab, new Vector3 (transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
+						Instantiate (coinPrefab, new Vector3 (transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
 						coinsCounter = 0;
 					}
 					EnemyManager.Instance.CheckSlainEnemies();
@@ -956,7 +956,7 @@ public class Enemy : MonoBehaviour
 					coinsCounter++;
 					if (coinsCounter == coinsSpawnRate)
 					{
-						GameObject coin = Instantiate (coinPrefab, new Vector3 (transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
+						Instantiate (coinPrefab, new Vector3 (transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
 						coinsCounter = 0;
 					}
 					EnemyManager.Instance.CheckSlainEnemies();
@@ -990,7 +990,7 @@ public class Enemy : MonoBehaviour
 							coinsCounter++;
 							if (coinsCounter == coinsSpawnRate)
 							{
-								GameObject coin = Instantiate (coinPrefab, new Vector3 (transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
+								Instantiate (coinPrefab, new Vector3 (transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
 								coinsCounter = 0;
 							}
 							EnemyManager.Instance.CheckSlainEnemies();
@@ -1016,7 +1016,7 @@ public class Enemy : MonoBehaviour
 						coinsCounter++;
 						if (coinsCounter == coinsSpawnRate)
 						{
-							GameObject coin = Instantiate (coinPrefab, new Vector3 (transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
+							Instantiate (coinPrefab, new Vector3 (transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
 							coinsCounter = 0;
 						}
 						EnemyManager.Instance.CheckSlainEnemies();
@@ -1053,7 +1053,7 @@ public class Enemy : MonoBehaviour
 					coinsCounter++;
 					if (coinsCounter == coinsSpawnRate)
 					{
-						GameObject coin = Instantiate (coinPrefab, new Vector3 (transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
+						Instantiate (coinPrefab, new Vector3 (transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
 						coinsCounter = 0;
 					}
 					EnemyManager.Instance.CheckSlainEnemies();
@@ -1070,7 +1070,7 @@ public class Enemy : MonoBehaviour
 						coinsCounter++;
 						if (coinsCounter == coinsSpawnRate)
 						{
-							GameObject coin = Instantiate (coinPrefab, new Vector3 (transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
+							Instantiate (coinPrefab, new Vector3 (transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
 							coinsCounter = 0;
 						}
 						EnemyManager.Instance.CheckSlainEnemies();
@@ -1096,7 +1096,7 @@ public class Enemy : MonoBehaviour
 						coinsCounter++;
 						if (coinsCounter == coinsSpawnRate)
 						{
-							GameObject coin = Instantiate (coinPrefab, new Vector3 (transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
+							Instantiate (coinPrefab, new Vector3 (transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
 							coinsCounter = 0;
 						}
 						EnemyManager.Instance.CheckSlainEnemies();
@@ -1147,7 +1147,7 @@ public class Enemy : MonoBehaviour
 						coinsCounter++;
 						if (coinsCounter == coinsSpawnRate)
 						{
-							GameObject coin = Instantiate (coinPrefab, new Vector3 (transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
+							Instantiate (coinPrefab, new Vector3 (transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
 							coinsCounter = 0;
 						}
 						EnemyManager.Instance.CheckSlainEnemies();
@@ -1165,7 +1165,7 @@ public class Enemy : MonoBehaviour
 						coinsCounter++;
 						if (coinsCounter == coinsSpawnRate)
 						{
-							GameObject coin = Instantiate (coinPrefab, new Vector3 (transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
+							Instantiate (coinPrefab, new Vector3 (transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
 							coinsCounter = 0;
 						}
 						EnemyManager.Instance.CheckSlainEnemies();
@@ -1205,7 +1205,7 @@ public class Enemy : MonoBehaviour
 						coinsCounter++;
 						if (coinsCounter == coinsSpawnRate)
 						{
-							GameObject coin = Instantiate (coinPrefab, new Vector3 (transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
+							Instantiate (coinPrefab, new Vector3 (transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
 							coinsCounter = 0;
 						}
 						EnemyManager.Instance.CheckSlainEnemies();
@@ -1232,7 +1232,7 @@ public class Enemy : MonoBehaviour
 						coinsCounter++;
 						if (coinsCounter == coinsSpawnRate)
 						{
-							GameObject coin = Instantiate (coinPrefab, new Vector3 (transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
+							Instantiate (coinPrefab, new Vector3 (transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
 							coinsCounter = 0;
 						}
 						EnemyManager.Instance.CheckSlainEnemies();
@@ -1287,7 +1287,7 @@ public class Enemy : MonoBehaviour
 					coinsCounter++;
 					if (coinsCounter == coinsSpawnRate)
 					{
-						GameObject coin = Instantiate (coinPrefab, new Vector3(transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
+						Instantiate (coinPrefab, new Vector3(transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
 						coinsCounter = 0;
 					}
 					EnemyManager. Instance.CheckSlainEnemies ();
@@ -1312,7 +1312,7 @@ public class Enemy : MonoBehaviour
 					coinsCounter++;
 					if (coinsCounter == coinsSpawnRate)
 					{
-						GameObject coin = Instantiate (coinPrefab, new Vector3(transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
+						Instantiate (coinPrefab, new Vector3(transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
 						coinsCounter = 0;
 					}
 					EnemyManager. Instance.CheckSlainEnemies ();
@@ -1363,7 +1363,7 @@ public class Enemy : MonoBehaviour
 					coinsCounter++;
 					if (coinsCounter == coinsSpawnRate)
 					{
-						GameObject coin = Instantiate (coinPrefab, new Vector3 (transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
+						Instantiate (coinPrefab, new Vector3 (transform.position.x, transform.position.y, coinPrefab.transform.position.z), Quaternion.identity);
 						coinsCounter = 0;
 					}
 					EnemyManager.Instance.CheckSlainEnemies ();
